@@ -76,7 +76,7 @@ public class OpticusBomb : MonoBehaviour {
         // Faces the parent each step and moves forward. Pinning local z to 0 keeps it in the play
         // plane.
         t.LookAt(t.parent.transform);
-        t.Translate(t.forward * speed * Time.deltaTime);
+        t.Translate(Vector3.forward * speed * Time.deltaTime);
         Vector3 pos = t.localPosition;
         pos.z = 0f;
         t.localPosition = pos;
