@@ -31,7 +31,7 @@ public static class Levels
         };
         enemies.enemies = Pool("ships", enemiesObject, 8, ship => EnemyShip(ship, level, true));
         enemies.bombs = Pool("bombs", enemiesObject, 4, bomb => Bomb(bomb, level));
-        PowerupManager powerups = Powerups(new Vector3(0, 16, 0), 2, item => item.AddComponent<Powerup>().speed = 2);
+        PowerupManager powerups = Powerups(new Vector3(0, 16, 0), 6, item => item.AddComponent<Powerup>().speed = 2);
         powerups.minMaxLaunch = new Vector2(2, 4);
 
         GameObject walls = Make("boundaries");

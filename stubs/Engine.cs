@@ -286,8 +286,8 @@ namespace UnityEngine
                 fixedTime += Time.fixedDeltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
                 Broadcast("FixedUpdate");
-                Physics.Step(Time.fixedDeltaTime);
                 RunStarts();
+                Physics.Step(Time.fixedDeltaTime);
             }
             Time.deltaTime = dt * Time.timeScale;
             Broadcast("Update");
@@ -475,7 +475,7 @@ namespace UnityEngine
             catch (Exception e)
             {
                 errors.Add(e);
-                Console.WriteLine(e.GetType().Name + ": " + e.Message);
+                Console.WriteLine(e.GetType().Name + ": " + e.Message); Console.Error.WriteLine(e.StackTrace);
             }
         }
     }

@@ -48,4 +48,25 @@ public static class World
     {
         Run("wait 7", "click Canvas/main/" + level, "click Canvas/main/buttons/start_game", "wait 1");
     }
+
+    /// <summary>
+    /// A new run into the level, past its factoid and the ship's intro.
+    /// </summary>
+    public static GameUI Play(string level)
+    {
+        Start();
+        ToLevel(level);
+        Run("click HUD/factoid/play_bot", "click HUD/begin/play_bot", "wait 4.5");
+        return GameManager.instance.gameUI;
+    }
+
+    /// <summary>
+    /// Frames until the condition holds, at most the given seconds of game.
+    /// </summary>
+    public static bool Until(Func<bool> condition, float seconds)
+    {
+        for (float t = 0; t < seconds && !condition(); t += Program.Frame) Engine.Step(Program.Frame);
+        Assert.Empty(Engine.errors);
+        return condition();
+    }
 }
