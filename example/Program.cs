@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -89,7 +90,7 @@ public static class Program
     static void Send(GameObject target, string method, string arg)
     {
         if (target == null) return;
-        Type type = target.GetComponents<Component>().Select(c => c.GetType().GetMethod(method)?.GetParameters()).FirstOrDefault(p => p != null)?.FirstOrDefault()?.ParameterType;
+        Type type = target.GetComponents<Component>().Select(c => c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetParameters()).FirstOrDefault(p => p != null)?.FirstOrDefault()?.ParameterType;
         object value = arg;
         if (type == typeof(Vector2))
         {
