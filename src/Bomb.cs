@@ -123,9 +123,8 @@ public class Bomb : MonoBehaviour {
         bomb.SetActive(true);
         sun.SetActive(true);
         damageExplotion.SetActive(false);
+        move = true;
 
-        // move is never set back to true here, so a bomb that reached its target stays still when
-        // reused.
         gameObject.SetActive(false);
 
         energy = initEnergy;

@@ -15,10 +15,6 @@ public class SoundsManager : MonoBehaviour
 
     void Start()
     {
-        // Turning both settings on here overwrites the saved preference each time the scene
-        // starts.
-        GameManager.instance.fx = true;
-        GameManager.instance.music = true;
         t = transform;
 
         GameManager.instance.SoundsManager = this;

@@ -211,6 +211,7 @@ public class LevelTests
         World.Run("wait 1");
         Assert.Equal(at.x + 1, food.transform.position.x, 1);
         Assert.Equal(at.y + 1, food.transform.position.y, 1);
+        Object.Destroy(World.Get<EnemiesManager>("enemies"));
         Assert.True(World.Until(() => !ship.activeSelf, 90));
     }
 
