@@ -475,7 +475,8 @@ namespace UnityEngine
             catch (Exception e)
             {
                 errors.Add(e);
-                Console.WriteLine(e.GetType().Name + ": " + e.Message); Console.Error.WriteLine(e.StackTrace);
+                Console.WriteLine(e.GetType().Name + ": " + e.Message);
+                Console.Error.WriteLine(e.StackTrace);
             }
         }
     }

@@ -51,6 +51,20 @@ public class RuleTests
     }
 
     [Fact]
+    public void EnemyHoldsFireWhileAnotherEnemyIsBelow()
+    {
+        World.Play("musculus");
+        GameObject upper = World.Find("enemies/ships/item6"), lower = World.Find("enemies/ships/item7");
+        upper.SetActive(true);
+        lower.SetActive(true);
+        upper.transform.position = new Vector3(20, 12, 0);
+        lower.transform.position = new Vector3(20, 6, 0);
+        World.Run("wait 4.5");
+        Assert.Equal(4, upper.transform.Find("weapon").childCount);
+        Assert.True(lower.transform.Find("weapon").childCount < 4);
+    }
+
+    [Fact]
     public void WallsRecycleWhatLeavesThePlayArea()
     {
         World.Play("musculus");
