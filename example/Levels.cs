@@ -300,20 +300,28 @@ public static class Levels
         b.energy = 5;
     }
 
+    /// <summary>
+    /// What both kinds of bomb find on their object: the halo, the bomb, its sun and explosions.
+    /// </summary>
+    static void BombParts(GameObject bomb, string layer)
+    {
+        Sphere(bomb, layer, 1);
+        bomb.AddComponent<Halo>();
+        Renderer(Make("bomb", bomb), 2);
+        Make("sun", bomb);
+        Hidden(Make("explotion", bomb));
+        Hidden(Make("damageExplotion", bomb));
+    }
+
     static void Bomb(GameObject bomb, Level level)
     {
-        Sphere(bomb, "bomb", 1);
-        bomb.AddComponent<Halo>();
+        BombParts(bomb, "bomb");
         Bomb b = bomb.AddComponent<Bomb>();
         b.energy = 3;
         b.speed = 3;
         b.damage = 10;
         b.hit = level.Sound("hit");
         b.explo = level.Sound("explo");
-        Renderer(Make("bomb", bomb), 2);
-        Make("sun", bomb);
-        Hidden(Make("explotion", bomb));
-        Hidden(Make("damageExplotion", bomb));
     }
 
     static void Rock(GameObject rock, Level level)
@@ -349,12 +357,7 @@ public static class Levels
 
     static void OpticusBomb(GameObject bomb)
     {
-        Sphere(bomb, "op_bomb", 1);
-        bomb.AddComponent<Halo>();
-        Renderer(Make("bomb", bomb), 2);
-        Make("sun", bomb);
-        Hidden(Make("explotion", bomb));
-        Hidden(Make("damageExplotion", bomb));
+        BombParts(bomb, "op_bomb");
         OpticusBomb b = bomb.AddComponent<OpticusBomb>();
         b.energy = 2;
         b.speed = 4;
