@@ -15,8 +15,6 @@ namespace UnityEngine
         public static Vector2 operator *(Vector2 v, float f) => new Vector2(v.x * f, v.y * f);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-
-        public override string ToString() => $"({x:F2}, {y:F2})";
     }
 
     public struct Vector3
@@ -58,7 +56,6 @@ namespace UnityEngine
 
         public override bool Equals(object o) => o is Vector3 v && x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z);
         public override int GetHashCode() => HashCode.Combine(x, y, z);
-        public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
     }
 
     public struct Quaternion
@@ -94,7 +91,6 @@ namespace UnityEngine
         /// The engine's order: z first, then x, then y.
         /// </summary>
         public static Quaternion Euler(Vector3 e) => AngleAxis(e.y, Vector3.up) * AngleAxis(e.x, Vector3.right) * AngleAxis(e.z, Vector3.forward);
-        public static Quaternion Euler(float x, float y, float z) => Euler(new Vector3(x, y, z));
 
         public Vector3 eulerAngles
         {
@@ -168,8 +164,6 @@ namespace UnityEngine
             t = Mathf.Clamp01(t);
             return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
         }
-
-        public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
     }
 
     public static class Mathf
@@ -219,7 +213,7 @@ namespace UnityEngine
 
     public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
-    public enum KeyCode { None, Space, Return, Escape, UpArrow, DownArrow, LeftArrow, RightArrow }
+    public enum KeyCode { None, Space }
 
     public enum SystemLanguage
     {

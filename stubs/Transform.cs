@@ -224,8 +224,6 @@ namespace UnityEngine
         State current;
         float time;
 
-        public string state => current?.name;
-
         public void AddState(string name, float length, string endEvent = null, string next = null) =>
             states.Add(new State { name = name, length = length, endEvent = endEvent, next = next });
 
