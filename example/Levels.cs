@@ -221,6 +221,7 @@ public static class Levels
         Picture("heal/heal_HealOverlay", hud);
         Picture("battery/bar", hud);
         Label("battery/Text", hud);
+        Picture("energy", hud);
         Picture("energy/bar", hud);
         Hidden(Picture("blood", hud).gameObject);
         Hidden(Picture("green", hud).gameObject);
