@@ -90,7 +90,10 @@ public static class Program
     static void Send(GameObject target, string method, string arg)
     {
         if (target == null) return;
-        Type type = target.GetComponents<Component>().Select(c => c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetParameters()).FirstOrDefault(p => p != null)?.FirstOrDefault()?.ParameterType;
+        MethodInfo handler = target.GetComponents<Component>()
+            .Select(c => c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            .FirstOrDefault(m => m != null);
+        Type type = handler?.GetParameters().FirstOrDefault()?.ParameterType;
         object value = arg;
         if (type == typeof(Vector2))
         {
