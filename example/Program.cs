@@ -45,6 +45,7 @@ public static class Program
                 break;
             case "click":
                 Click(rest);
+                Engine.Step(Frame);
                 break;
             case "key":
                 Input.SetKey(Enum.Parse<KeyCode>(words[1]), words[2] == "down");

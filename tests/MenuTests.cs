@@ -48,7 +48,7 @@ public class MenuTests
     public void SettingsChangeLanguageAndSound()
     {
         World.Start();
-        World.Run("wait 7", "click Canvas/main/buttons/settings", "wait 0.1", "click Canvas/settings/Panel/Panel/flags/German");
+        World.Run("wait 7", "click Canvas/main/buttons/settings", "click Canvas/settings/Panel/Panel/flags/German");
         Assert.Equal("German", PlayerPrefs.GetString("lang"));
         Assert.Equal("Weiter", World.Text("Canvas/settings/Panel/Panel/continue/Text"));
         Assert.Equal("MEHR ERFAHREN", World.Text("Canvas/main/buttons/learn/Learn_More"));
