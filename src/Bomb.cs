@@ -190,10 +190,12 @@ public class Bomb : MonoBehaviour {
     }
 
     /// <summary>
-    /// Counts a kill for every call, including ship and wall collisions.
+    /// Counts a kill for every call, including ship and wall collisions; the walls take theirs
+    /// back. The bomb stops where it explodes.
     /// </summary>
     public void DestroyMe()
     {
+        move = false;
         if (explo != null)
         {
             explo.Play();

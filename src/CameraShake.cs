@@ -34,7 +34,7 @@ public class CameraShake : MonoBehaviour
     {
         if (shakeDuration > 0)
         {
-            camTransform.localPosition += Random.insideUnitSphere * shakeAmount;
+            camTransform.localPosition = originalPos + Random.insideUnitSphere * shakeAmount;
             
             // Uses unscaled time so the shake still ends while the game is paused through
             // timeScale.

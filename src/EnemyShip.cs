@@ -126,11 +126,12 @@ public class EnemyShip : MonoBehaviour {
     }
 
     /// <summary>
-    /// Restores position, energy, renderer, propulsors and collider, so the next activation starts
-    /// from the spawn state.
+    /// Restores position, energy, renderer, propulsors, explosion and collider, so the next
+    /// activation starts from the spawn state.
     /// </summary>
     void EndMe() {
         t.position = posIni;
+        explotion.SetActive(false);
         gameObject.SetActive(false);
         renderer.enabled = true;
         propulsor1.SetActive(true);

@@ -18,11 +18,14 @@ public class ExternalBoundaries : MonoBehaviour {
         {
             EnemyShip eShip = col.gameObject.GetComponent<EnemyShip>();
             eShip.DestroyMe();
+            // Leaving the play area is no kill.
+            GameManager.instance.kills--;
         }
         else if (col.gameObject.layer.Equals(LayerMask.NameToLayer("bomb")))
         {
             Bomb b = col.gameObject.GetComponent<Bomb>();
             b.DestroyMe();
+            GameManager.instance.kills--;
         }
     }
 

@@ -131,6 +131,7 @@ public class OpticusBomb : MonoBehaviour {
     }
 
     public void DestroyMe() {
+        move = false;
         GameManager.instance.kills++;
         (halo.GetType().GetProperty("enabled")).SetValue(halo, false, null);
         bomb.SetActive(false);

@@ -54,6 +54,7 @@ public class WinUI : MonoBehaviour {
         prisesPercent = (GameManager.instance.food + GameManager.instance.water) / GameManager.instance.prises;
 
         starCount = 0;
+        starTotal = 0;
 
         // Each ratio above one half earns one star, up to three in total.
         if (killPercent > 0.5f)
@@ -79,8 +80,11 @@ public class WinUI : MonoBehaviour {
     private void ShowStar()
     {
         // Star children are named star_1, star_2 and so on, while starCount counts from 0.
-        t.Find("stars/star_" + (starCount + 1)).gameObject.SetActive(true);
-        starCount++;
+        if (starCount < starTotal)
+        {
+            t.Find("stars/star_" + (starCount + 1)).gameObject.SetActive(true);
+            starCount++;
+        }
         if (starCount < starTotal)
         {
             Invoke("ShowStar", 0.3f);

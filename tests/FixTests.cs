@@ -19,6 +19,20 @@ public class FixTests
     }
 
     [Fact]
+    public void DestroyedBombStopsWhereItExploded()
+    {
+        GameUI ui = World.Play("musculus");
+        GameObject bomb = World.Find("enemies/bombs/item3");
+        bomb.SetActive(true);
+        bomb.transform.position = World.Find("ship").transform.position;
+        World.Run("wait 0.05");
+        Vector3 at = bomb.transform.position;
+        World.Run("wait 0.9");
+        Assert.Equal(at, bomb.transform.position);
+        Assert.Equal(70, ui.ScenaryEnergy);
+    }
+
+    [Fact]
     public void MusicSwitchedOffStaysOffInTheNextScene()
     {
         World.Start();

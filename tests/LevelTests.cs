@@ -133,6 +133,7 @@ public class LevelTests
         Assert.False(shot.GetComponent<Collider>().enabled);
         Assert.True(World.Until(() => !shot.activeSelf, 1.1f));
         Assert.True(shot.GetComponent<Collider>().enabled);
+        Assert.False(shot.transform.Find("explotion").gameObject.activeSelf);
         Assert.True(World.Until(() => World.Find("enemies/ships").transform.GetComponentsInChildren<Bullet>().Length > 0, 12));
     }
 

@@ -77,7 +77,7 @@ public class RuleTests
         }
         World.Run("wait 0.05");
         Assert.False(food.activeSelf);
-        Assert.Equal(1, GameManager.instance.kills);
+        Assert.Equal(0, GameManager.instance.kills);
         Assert.False(enemy.GetComponent<EnemyShip>().propulsor1.activeSelf);
     }
 
@@ -123,7 +123,8 @@ public class RuleTests
         GameObject explosion = World.Find("explotion");
         Assert.True(explosion.activeSelf);
         Assert.NotNull(Camera.main.GetComponent<CameraShake>());
-        World.Run("wait 0.9");
+        Assert.False(World.Until(() => Vector3.Distance(Camera.main.transform.position, new Vector3(0, 0, -25)) > 0.7f, 0.25f));
+        World.Run("wait 0.6");
         Assert.False(World.Find("HUD/pause").activeSelf);
         Assert.Null(Camera.main.GetComponent<CameraShake>());
         Assert.Equal(new Vector3(0, 0, -25), Camera.main.transform.position);
@@ -167,6 +168,17 @@ public class RuleTests
         Assert.Equal(0, Time.timeScale);
         World.Run("wait 1");
         Assert.False(World.Find("HUD/win/stars/star_3").activeSelf);
+    }
+
+    [Fact]
+    public void WinWithNoRatioAboveHalfShowsNoStar()
+    {
+        GameUI ui = World.Play("musculus");
+        ui.ShipDamage(60);
+        ui.IncreaseScenaryEnergy(30);
+        World.Run("wait 1.6");
+        Assert.False(World.Find("HUD/win/stars/star_1").activeSelf);
+        Assert.Equal(0, Time.timeScale);
     }
 
     [Theory]
