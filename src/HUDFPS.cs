@@ -20,10 +20,10 @@ public class HUDFPS : MonoBehaviour
 
     void Update()
     {
-        timeleft -= UnityEngine.Time.deltaTime;
+        timeleft -= UnityEngine.Time.unscaledDeltaTime;
         // Averages per-frame rates. For example, frames of 0.02 s and 0.04 s give (50 + 25) / 2 =
         // 37.5. At timeScale 0 the readout is 0.
-        accum += UnityEngine.Time.timeScale / UnityEngine.Time.deltaTime;
+        accum += UnityEngine.Time.timeScale / UnityEngine.Time.unscaledDeltaTime;
         ++frames;
 
         // Interval ended - update GUI text and start new interval

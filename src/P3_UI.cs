@@ -32,8 +32,7 @@ public class P3_UI : MonoBehaviour
         startGame = t.Find("buttons/start_game").GetComponent<Button>();
         startGame.interactable = false;
 
-        // Overwritten straight away by RefreshTranslation, which leaves the label in its original
-        // case.
+        // Set again straight away by RefreshTranslation.
         startGame.transform.Find("Text").GetComponent<Text>().text = GameManager.instance.currentLang.main_screen.start_game.ToUpper();
 
         RefreshTranslation();
@@ -41,7 +40,7 @@ public class P3_UI : MonoBehaviour
 
     public void RefreshTranslation ()
     {
-        startGame.transform.Find("Text").GetComponent<Text>().text = GameManager.instance.currentLang.main_screen.start_game;
+        startGame.transform.Find("Text").GetComponent<Text>().text = GameManager.instance.currentLang.main_screen.start_game.ToUpper();
         t.Find("buttons/learn/Learn_More").GetComponent<Text>().text = GameManager.instance.currentLang.main_screen.learn_more.ToUpper();
         t.Find("buttons/learn/About_Mito").GetComponent<Text>().text = GameManager.instance.currentLang.main_screen.about.ToUpper();
     }

@@ -28,8 +28,8 @@ public class ShipElectricity : MonoBehaviour {
 
             electricSound.Play();
 
-            // Each hit schedules another EndElectricity, so the first scheduled call can hide the
-            // effect early.
+            // A later hit replaces the pending EndElectricity, so the effect lasts two seconds from it.
+            CancelInvoke("EndElectricity");
             Invoke("EndElectricity", 2);
         }
     }

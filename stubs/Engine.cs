@@ -158,6 +158,8 @@ namespace UnityEngine
     {
         public void Invoke(string method, float delay) => Engine.timers.Add(new Engine.Timer { owner = this, method = method, due = Time.time + delay });
 
+        public void CancelInvoke(string method) => Engine.timers.RemoveAll(t => t.owner == this && t.method == method);
+
         public Coroutine StartCoroutine(string method) => StartCoroutine((IEnumerator)Engine.Find(GetType(), method).Invoke(this, null));
 
         public Coroutine StartCoroutine(IEnumerator routine)

@@ -18,14 +18,14 @@ public class MenuTests
         Assert.False(World.Find("mission_text").activeSelf);
         World.Run("wait 3");
         Assert.True(World.Find("Canvas/main").activeSelf);
-        Assert.Equal("Inizia", World.Text("Canvas/main/buttons/start_game/Text"));
+        Assert.Equal("INIZIA", World.Text("Canvas/main/buttons/start_game/Text"));
     }
 
     [Theory]
-    [InlineData("de-DE", "", "Start")]
-    [InlineData("fr-FR", "", "Start")]
-    [InlineData("it-IT", "Spanish", "Empezar")]
-    [InlineData("es-ES", "Dutch", "Start")]
+    [InlineData("de-DE", "", "START")]
+    [InlineData("fr-FR", "", "START")]
+    [InlineData("it-IT", "Spanish", "EMPEZAR")]
+    [InlineData("es-ES", "Dutch", "START")]
     public void SavedLanguageWinsAndUnsupportedOnesFallBackToEnglish(string culture, string saved, string startLabel)
     {
         if (saved == "") World.Start(culture); else World.Start(culture, ("lang", saved));
