@@ -350,9 +350,7 @@ namespace UnityEngine
                 }
                 else if (!want && c.enabledCalled)
                 {
-                    c.enabledCalled = false;
-                    live.Remove(c);
-                    coroutines.RemoveAll(r => r.owner == (object)c);
+                    Unhook(c);
                     Call(c, "OnDisable");
                 }
             }
