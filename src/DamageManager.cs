@@ -196,7 +196,7 @@ public class DamageManager : MonoBehaviour {
                 if (GameManager.instance.enemies != null && GameManager.instance.enemies.levelType.Equals(EnemiesManager.LEVEL_TYPE.asteroid))
                 {
                     GameManager.instance.gameUI.IncreaseShipEnergyByPercent(0.025f);
-                    message.text = (GameManager.instance.currentLang.powerups.five_up);
+                    message.text = GameManager.instance.currentLang.powerups.five_up;
                 }
             }
             else
@@ -204,12 +204,12 @@ public class DamageManager : MonoBehaviour {
                 //show effect
                 if (currentPowerUp.Equals(LayerMask.LayerToName(col.gameObject.layer)))
                 {
-                    message.text = (GameManager.instance.currentLang.powerups.five_up);
+                    message.text = GameManager.instance.currentLang.powerups.five_up;
                     GameManager.instance.gameUI.IncreaseShipEnergyByPercent(0.05f);
                 }
                 else
                 {
-                    message.text = (GameManager.instance.currentLang.powerups.ATP_UP);
+                    message.text = GameManager.instance.currentLang.powerups.ATP_UP;
                     GameManager.instance.gameUI.IncreaseShipEnergyByPercent(0.1f);
                 }
 
@@ -248,19 +248,19 @@ public class DamageManager : MonoBehaviour {
                 if (GameManager.instance.enemies != null && GameManager.instance.enemies.levelType.Equals(EnemiesManager.LEVEL_TYPE.asteroid))
                 {
                     GameManager.instance.gameUI.IncreaseShipEnergyByPercent(0.025f);
-                    message.text = (GameManager.instance.currentLang.powerups.five_up);
+                    message.text = GameManager.instance.currentLang.powerups.five_up;
                 }
             }
             else
             {
                 if (currentPowerUp.Equals(LayerMask.LayerToName(col.gameObject.layer)))
                 {
-                    message.text = (GameManager.instance.currentLang.powerups.five_up);
+                    message.text = GameManager.instance.currentLang.powerups.five_up;
                     GameManager.instance.gameUI.IncreaseShipEnergyByPercent(0.05f);
                 }
                 else
                 {
-                    message.text = (GameManager.instance.currentLang.powerups.ATP_UP);
+                    message.text = GameManager.instance.currentLang.powerups.ATP_UP;
                     GameManager.instance.gameUI.IncreaseShipEnergyByPercent(0.1f);
                 }
 

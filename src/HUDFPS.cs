@@ -20,10 +20,10 @@ public class HUDFPS : MonoBehaviour
 
     void Update()
     {
-        timeleft -= UnityEngine.Time.unscaledDeltaTime;
+        timeleft -= Time.unscaledDeltaTime;
         // Averages per-frame rates. For example, frames of 0.02 s and 0.04 s give (50 + 25) / 2 =
         // 37.5. At timeScale 0 the readout is 0.
-        accum += UnityEngine.Time.timeScale / UnityEngine.Time.unscaledDeltaTime;
+        accum += Time.timeScale / Time.unscaledDeltaTime;
         ++frames;
 
         // Interval ended - update GUI text and start new interval
@@ -31,8 +31,7 @@ public class HUDFPS : MonoBehaviour
         {
             // display two fractional digits (f2 format)
             float fps = accum / frames;
-            string format = System.String.Format("{0:F2} FPS", fps);
-            text.text = format;
+            text.text = string.Format("{0:F2} FPS", fps);
             // Under 10 shows red, 10 up to 30 yellow, 30 and above green.
             if (fps < 10f) {
                 text.color = Color.red;

@@ -21,7 +21,7 @@ public class MusculusCanvas : MonoBehaviour {
         Time.timeScale = 0f;
         // Texts come from the selected language. The factoid and its button are upper-cased; begin
         // panel texts are used as stored.
-        transform.Find("factoid/description").GetComponent<UnityEngine.UI.Text>().text = GameManager.instance.currentLang.musculus.factoid.ToUpper();
+        transform.Find("factoid/description").GetComponent<Text>().text = GameManager.instance.currentLang.musculus.factoid.ToUpper();
         transform.Find("factoid/play_bot/Text").GetComponent<Text>().text = GameManager.instance.currentLang.generic.continue_bot.ToUpper();
         transform.Find("begin/title").GetComponent<Text>().text = GameManager.instance.currentLang.generic.mission_title;
         transform.Find("begin/description").GetComponent<Text>().text = GameManager.instance.currentLang.mission;

@@ -12,14 +12,14 @@ public class NumberTextIncrease : MonoBehaviour {
 	}
 
     /// <summary>
-    /// The tween lasts total/100 seconds, so 250 counts up in 2.5 s. The label starts as lengh
+    /// The tween lasts total/100 seconds, so 250 counts up in 2.5 s. The label starts as length
     /// zeros.
     /// </summary>
-    public void StartCountUp(float pTotal, int lengh = 3){
+    public void StartCountUp(float pTotal, int length = 3){
         text = GetComponent<Text>();
         total = Mathf.Round(pTotal);
         string word = string.Empty;
-        for (int i = 0; i < lengh; i++)
+        for (int i = 0; i < length; i++)
         {
             word += "0";
         }

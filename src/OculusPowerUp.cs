@@ -38,9 +38,8 @@ public class OculusPowerUp : MonoBehaviour {
     }
 
     void MoveMe() {
-        Vector3 center = Vector3.zero;
         angle += speed * Time.deltaTime;
         Vector3 pos = new Vector2(Mathf.Sin(angle), Mathf.Cos(angle)) * radius;
-        t.localPosition = center + pos;
+        t.localPosition = pos;
     }
 }

@@ -49,9 +49,7 @@ public class OpticusBomb : MonoBehaviour {
 
         float angle = Random.Range(0, 360);
         Vector3 pos = new Vector2(Mathf.Sin(angle), Mathf.Cos(angle)) * radius;
-        t.localPosition = Vector3.zero + pos;
-
-        Vector3 rot = t.localEulerAngles;
+        t.localPosition = pos;
 
         collider.enabled = false;
         move = false;
@@ -75,7 +73,7 @@ public class OpticusBomb : MonoBehaviour {
         if (!move) return;
         // Faces the parent each step and moves forward. Pinning local z to 0 keeps it in the play
         // plane.
-        t.LookAt(t.parent.transform);
+        t.LookAt(t.parent);
         t.Translate(Vector3.forward * speed * Time.deltaTime);
         Vector3 pos = t.localPosition;
         pos.z = 0f;
@@ -92,7 +90,7 @@ public class OpticusBomb : MonoBehaviour {
         damageExplotion.SetActive(false);
         gameObject.SetActive(false);
         energy = initEnergy;
-        (halo.GetType().GetProperty("enabled")).SetValue(halo, true, null);
+        halo.GetType().GetProperty("enabled").SetValue(halo, true, null);
     }
 
 
@@ -126,14 +124,14 @@ public class OpticusBomb : MonoBehaviour {
             damageExplotion.SetActive(true);
             Invoke("EndMe", 1f);
             GameManager.instance.gameUI.ScenaryDamage(damage);
-            (halo.GetType().GetProperty("enabled")).SetValue(halo, false, null);
+            halo.GetType().GetProperty("enabled").SetValue(halo, false, null);
         }
     }
 
     public void DestroyMe() {
         move = false;
         GameManager.instance.kills++;
-        (halo.GetType().GetProperty("enabled")).SetValue(halo, false, null);
+        halo.GetType().GetProperty("enabled").SetValue(halo, false, null);
         bomb.SetActive(false);
         sun.SetActive(false);
         explotion.SetActive(true);

@@ -73,8 +73,6 @@ public class WinUI : MonoBehaviour {
         // Stars appear one at a time, the first after 0.5 s and then one every 0.3 s.
         Invoke("ShowStar", 0.5f);
 
-        float points = GameManager.instance.food * 10 + GameManager.instance.water * 10 + GameManager.instance.atp * 10 + energyPercent * 100;
-
         t.Find("next_bot").gameObject.SetActive(false);
     }
     private void ShowStar()
